@@ -101,6 +101,7 @@ public class Ace_IngameUiControl : MonoBehaviour
         {
                     AutoNitrousUpdate();
         }
+        NitrousBar.fillAmount = nitrousEnergy;
        
     }
     /// <summary>
@@ -176,6 +177,7 @@ public class Ace_IngameUiControl : MonoBehaviour
         SoundController.Static.muteSounds();
         ismenuactive = true;
         GameController.isStop = true;
+        isGemeOver = true;
         Invoke("lateDisplayAd", 1f);
 
 
@@ -188,6 +190,8 @@ public class Ace_IngameUiControl : MonoBehaviour
 
         // Race time counts from this component's Start.
         currentRaceTime = Time.timeSinceLevelLoad - startGameTime;
+        GameController.cTime = (int)currentRaceTime;
+        GlobalVariable.levelComp = true;
 
         // A stored best of 0 means no record yet. A new record adds 100 coins and every finish
         // adds 10, so a first finish gives 110.

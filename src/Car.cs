@@ -191,6 +191,7 @@ public class Car : MonoBehaviour
         // Forward speed is the velocity projected on the car's forward axis. It is negative when
         // rolling backwards.
         carDotProduct = Vector3.Dot(m_rigidBody.velocity, transform.forward);
+        GlobalVariable.carSpeed = carDotProduct;
 
 		Lerpvalue = carDotProduct;
 		// Engine pitch example: accelerate 1 at forward speed 3 gives 1 * (1 + 1) = 2, which

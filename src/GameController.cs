@@ -95,7 +95,7 @@ public class GameController : MonoBehaviour
 
     public void camBtnScript()
     {
-        if (camIndex < camPoints.Length - 1)
+        if (camIndex < camPoints[carIndex].transform.childCount - 1)
         {
             camIndex++;
             GameObject cameraPoints = camPoints[carIndex];

@@ -92,7 +92,7 @@ public class InputController : MonoBehaviour
                     break;
 
                 case "Booster":
-                  
+                    isbooster = true;
                     break;
 
             

@@ -91,6 +91,7 @@ public class SoundController : MonoBehaviour {
 	}
 
 	void Update () {
+		carEngine.pitch = pichvolume;
 	}
 
 	public void muteSounds() {

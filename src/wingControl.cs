@@ -18,6 +18,7 @@ public class wingControl : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        liftWings = InputController.Static.isWingsActive;
         if (liftWings)
         {
             Quaternion target = Quaternion.Euler(targetRotationAngle.x, targetRotationAngle.y, targetRotationAngle.z);

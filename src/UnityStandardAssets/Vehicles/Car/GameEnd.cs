@@ -42,7 +42,7 @@ namespace UnityStandardAssets.Vehicles.Car
 
         void setBestTime(int Time)
         {
-            int bTime = PlayerPrefs.GetInt("bTime", 0);
+            int bTime = PlayerPrefs.GetInt("bTime", 100);
             // bTime is replaced only by a strictly lower time.
             if (Time <bTime)
             {
