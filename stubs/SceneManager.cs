@@ -25,7 +25,7 @@ namespace UnityEngine.SceneManagement
         public static float frameTime = 0.02f;
         internal static string pending;
         static bool loading;
-        static double fixedDebt;
+        static double fixedDebt, clock, levelClock;
         static readonly HashSet<MonoBehaviour> started = new HashSet<MonoBehaviour>();
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<(GameObject target, double at)> doomed = new List<(GameObject, double)>();
@@ -46,6 +46,7 @@ namespace UnityEngine.SceneManagement
             Application.loadedLevelName = name;
             Application.loadedLevel = Array.IndexOf(Application.levels, name);
             Time.timeSinceLevelLoad = 0f;
+            levelClock = 0;
             loading = true;
             try { builder(name); }
             finally { loading = false; }
@@ -69,8 +70,8 @@ namespace UnityEngine.SceneManagement
             Time.frameCount++;
             Time.realtimeSinceStartup += frameTime;
             float delta = frameTime * Time.timeScale;
-            Time.time += delta;
-            Time.timeSinceLevelLoad += delta;
+            Time.time = (float)(clock += delta);
+            Time.timeSinceLevelLoad = (float)(levelClock += delta);
             foreach (var b in Scripts().Where(b => started.Add(b)))
                 if (Send(b, "Start") is IEnumerator steps) Resume(new Routine { owner = b, steps = steps });
             for (fixedDebt += delta; fixedDebt >= Time.fixedDeltaTime - 1e-6; fixedDebt -= Time.fixedDeltaTime)
