@@ -102,7 +102,7 @@ public static class Program
     static string Call(string path, string[] args)
     {
         var (type, name) = (TypeNamed(path.Split('.')[0]), path.Split('.')[1]);
-        foreach (var method in type.GetMethods(All).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))
+        foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))
         {
             var parameters = method.GetParameters();
             object[] values;
