@@ -101,7 +101,8 @@ public static class Program
     /// <summary>Calls Type.Method on the scene's component of that type, or a static one.</summary>
     static string Call(string path, string[] args)
     {
-        var (type, name) = (TypeNamed(path.Split('.')[0]), path.Split('.')[1]);
+        var parts = path.Split('.');
+        var (type, name) = (TypeNamed(parts[0]), parts[1]);
         foreach (var method in type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static).Where(m => m.Name == name && m.GetParameters().Length >= args.Length))
         {
             var parameters = method.GetParameters();

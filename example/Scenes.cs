@@ -74,8 +74,9 @@ public static class Scenes
 
         var hit = Obj("HitParticle", null, 0, -100);
         hit.AddComponent<ParticleSystem>();
-        var cars = new[] { Car(0, hit), Car(1, hit) };
-        var player = cars[PlayerPrefs.GetInt("VehicleIndex", 0)];
+        var chosen = PlayerPrefs.GetInt("VehicleIndex", 0);
+        var cars = new[] { Car(0, hit, chosen == 0), Car(1, hit, chosen == 1) };
+        var player = cars[chosen];
 
         Obj("InputController").AddComponent<InputController>();
         foreach (var button in new[] { "Forward", "backWard", "Left", "Right", "Brake", "Booster", "Wings", "Exit" })
@@ -135,9 +136,9 @@ public static class Scenes
     }
 
     /// <summary>A car; only the saved VehicleIndex's car is active. Child 0 shows GameController's boost.</summary>
-    static GameObject Car(int index, GameObject hitParticle)
+    static GameObject Car(int index, GameObject hitParticle, bool chosen)
     {
-        var car = Obj("Car" + index, null, 0, 1, 0, index == PlayerPrefs.GetInt("VehicleIndex", 0));
+        var car = Obj("Car" + index, null, 0, 1, 0, chosen);
         car.tag = "Player";
         car.AddComponent<Collider>().size = new Vector3(2, 1, 4);
         car.AddComponent<Rigidbody>().mass = 1000;
