@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -24,6 +23,5 @@ public abstract class Play
 
     protected static string Run(params string[] lines) => string.Join("\n", lines.Select(Program.Run).Where(shown => shown.Length > 0));
     protected static string Get(string path) => Program.Run("get " + path);
-    protected static float Number(string path) => float.Parse(Get(path), CultureInfo.InvariantCulture);
     protected static bool Shown(string name) => GameObject.Find(name) != null;
 }
