@@ -39,6 +39,7 @@ public class Ace_IngameUiControl : MonoBehaviour
         // Restores normal time in case a previous scene was left paused.
         Time.timeScale = 1f;
         ismenuactive = false;
+        GlobalVariable.levelComp = false;
     }
 
     void AutoNitrousUpdate()

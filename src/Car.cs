@@ -57,6 +57,7 @@ public class Car : MonoBehaviour
         // child of the car for its localPosition to match.
         m_rigidBody.centerOfMass = centerOfMass.localPosition;
         Static = this;
+        checkPointCount = 0;
  
         originalRotation = transform.rotation;
         carCam = Camera.main;

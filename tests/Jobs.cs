@@ -68,6 +68,8 @@ public class Jobs : Play
         Assert.False(car.m_rigidBody.isKinematic);
         Run("at Car0 0 20 30", "wait 7");
         Assert.InRange(car.transform.position.z, 0f, 1f);
+        Run("call Ace_IngameUiControl.OnbuttonClick PlayAgain", "wait 0.1", "touch Bounds");
+        Assert.Equal("(0, 1, 0)", Car.Static.transform.position.ToString());
     }
 
     [Fact]
@@ -92,6 +94,8 @@ public class Jobs : Play
         Assert.False(GlobalVariable.levelFailed);
         Run("touch Rival Bounds");
         Assert.True(Shown("GameEndMenu"));
+        Run("call Ace_IngameUiControl.OnbuttonClick PlayAgain", "wait 0.02", "touch Rival LevelFinish");
+        Assert.True(GlobalVariable.levelFailed);
     }
 
     [Fact]

@@ -12,10 +12,9 @@ public abstract class Play
         PlayerPrefs.DeleteAll();
         Input.axes.Clear();
         Time.timeScale = 1f;
-        GlobalVariable.levelComp = GlobalVariable.levelFailed = GlobalVariable.isBrake = false;
+        GlobalVariable.levelFailed = GlobalVariable.isBrake = false;
         GlobalVariable.totCoin = 0;
         GlobalVariable.currentLevel = 0;
-        Car.checkPointCount = 0;
         RCCUIController.boasterCounter = 10f;
         Program.Start();
         Run("wait 0.02");
