@@ -14,6 +14,8 @@ public class CoinScript : MonoBehaviour
 
     void OnTriggerEnter(Collider other)
     {
+        if (!other.gameObject.CompareTag("Player")) { return; }
+        GetComponent<Collider>().enabled = false;
         GetComponent<AudioSource>().Play();
         GlobalVariable.totCoin++;
         GameObject obj = Instantiate(blastPart, transform.position, transform.rotation) as GameObject;

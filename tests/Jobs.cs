@@ -181,7 +181,9 @@ public class Jobs : Play
         Run("wait 0.5");
         var coin = GameObject.Find("Coin1");
         Assert.InRange(coin.transform.eulerAngles.z, 14f, 16f);
-        Run("touch Coin1");
+        Run("touch Rival Coin1");
+        Assert.Equal(0, GlobalVariable.totCoin);
+        Run("touch Coin1", "touch Coin1");
         Assert.Equal(1, GlobalVariable.totCoin);
         Assert.Equal("coin", coin.GetComponent<AudioSource>().lastPlayed.name);
         Assert.Equal(2, SceneManager.objects.Count(o => o.name == "Blast"));
