@@ -85,14 +85,18 @@ public class Ace_IngameUiControl : MonoBehaviour
         {
             Time.timeScale = 0f;
 
-            pausemenuparent.SetActive(false);
-            Resumemenuparent.SetActive(true);
+            pausemenuparent.SetActive(true);
+            Resumemenuparent.SetActive(false);
+            ismenuactive = true;
+            SoundController.Static.muteSounds();
         }
         else if (Input.GetKeyDown(KeyCode.Escape) && Time.timeScale == 0f)
         {
             Time.timeScale = 1f;
-            pausemenuparent.SetActive(true);
-            Resumemenuparent.SetActive(false);
+            pausemenuparent.SetActive(false);
+            Resumemenuparent.SetActive(true);
+            ismenuactive = false;
+            SoundController.Static.resetListner();
 
         }
 
@@ -213,6 +217,7 @@ public class Ace_IngameUiControl : MonoBehaviour
         SoundController.Static.muteSounds();
         ismenuactive = true;
         GameController.isStop = true;
+        isGemeOver = true;
         Invoke("lateDisplayAd", 1f);
     }
     private void lateDisplayAd()

@@ -84,12 +84,19 @@ public class Rules : Play
     }
 
     [Fact]
-    public void EscapePausesAndResumesWhileNotGameOver()
+    public void EscapePausesAndResumesLikeTheButtonsWhileNotGameOver()
     {
         Run("down Escape", "wait 0.02");
         Assert.Equal(0f, Time.timeScale);
-        Run("down Escape", "wait 0.02");
+        Assert.True(Shown("PauseMenu") && !Shown("ResumeMenu"));
+        Assert.False(SoundController.Static.carEngine.enabled);
+        Run("call Ace_IngameUiControl.OnbuttonClick Resume", "call Ace_IngameUiControl.OnbuttonClick Pause", "down Escape", "wait 0.02");
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(Shown("ResumeMenu") && !Shown("PauseMenu"));
+        Assert.True(SoundController.Static.carEngine.enabled);
+        Ace_IngameUiControl.Static.nitrousEnergy = 0.5f;
+        Run("wait 0.5");
+        Assert.True(Ace_IngameUiControl.Static.nitrousEnergy > 0.5f);
         Assert.Equal("Level1", Application.loadedLevelName);
     }
 }
