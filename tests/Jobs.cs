@@ -112,6 +112,8 @@ public class Jobs : Play
         Assert.Equal(1, PlayerPrefs.GetInt("Level1"));
         Assert.True(Shown("Buttons"));
         Assert.Contains("ad: GameEnd.showAds", Run("wait 1"));
+        Assert.DoesNotContain("ad:", Run("wait 1"));
+        Assert.Contains("loaded MainMenu", Run("down Escape", "wait 0.02"));
     }
 
     [Fact]

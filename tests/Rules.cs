@@ -10,7 +10,7 @@ public class Rules : Play
         Ace_IngameUiControl.Static.startGameTime = -125f;
         Run("touch LevelFinish", "wait 0.5");
         Assert.Equal("02:05", Get("GameEnd.finalTime.text"));
-        Assert.Equal("01:40", Get("GameEnd.bestTime.text"));
+        Assert.Equal("02:05", Get("GameEnd.bestTime.text"));
         Assert.Equal("6875", Get("GameEnd.priceText.text"));
         Run("call Ace_IngameUiControl.OnbuttonClick PlayAgain", "wait 3", "touch LevelFinish", "wait 0.5");
         Assert.Equal("00:03", Get("GameEnd.bestTime.text"));

@@ -31,7 +31,7 @@ namespace UnityStandardAssets.Vehicles.Car
             buttonGroup.SetActive ( false );
             finalTime.text = "" + setTime(GameController.cTime);
             setBestTime(GameController.cTime);
-            // With no stored best time this defaults to 100, shown as "01:40".
+            // setBestTime has just stored a time if none was, so the default of 100 is a fallback.
             bestTime.text = "" + setTime(PlayerPrefs.GetInt("bTime", 100));
 
             // The prize is 55 per unit of cTime; for example, 90 gives 4950.
@@ -42,9 +42,9 @@ namespace UnityStandardAssets.Vehicles.Car
 
         void setBestTime(int Time)
         {
-            int bTime = PlayerPrefs.GetInt("bTime", 100);
-            // bTime is replaced only by a strictly lower time.
-            if (Time <bTime)
+            int bTime = PlayerPrefs.GetInt("bTime", 0);
+            // A stored 0 means no record yet; otherwise bTime is replaced only by a strictly lower time.
+            if (bTime == 0 || Time <bTime)
             {
                 PlayerPrefs.SetInt("bTime", Time);
 
@@ -78,7 +78,7 @@ namespace UnityStandardAssets.Vehicles.Car
         void Update()
         {
 
-            showButtons();
+            if (!buttonGroup.activeSelf) { showButtons(); }
 
         }
 
