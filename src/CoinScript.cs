@@ -18,7 +18,7 @@ public class CoinScript : MonoBehaviour
         GetComponent<Collider>().enabled = false;
         GetComponent<AudioSource>().Play();
         GlobalVariable.totCoin++;
-        GameObject obj = Instantiate(blastPart, transform.position, transform.rotation) as GameObject;
+        GameObject obj = Instantiate(blastPart, transform.position, transform.rotation);
         // Destruction waits for the clip length so the pickup sound, played from this object,
         // finishes before it is removed.
         Destroy(gameObject, GetComponent<AudioSource>().clip.length);
