@@ -16,7 +16,7 @@ public class GameController : MonoBehaviour
     public GameObject[] camPoints;
     int camIndex;
     bool isBooast;
-    float increaseHealth = 10;
+    float boostGauge = 10;
     int carIndex = 1;
     public static int cTime, bTime;
 	bool checkedChances = false;
@@ -46,24 +46,24 @@ public class GameController : MonoBehaviour
             Rigidbody carRigidbody = playerobject.GetComponent<Rigidbody>();
             // Force is along world -Z whatever the car's heading.
             carRigidbody.AddForce(Vector3.back * 24000f);
-            if (increaseHealth > 0)
-                increaseHealth -= Time.deltaTime * 12;
+            if (boostGauge > 0)
+                boostGauge -= Time.deltaTime * 12;
         }
         else 
         {
             // Gauge runs 0 to 10 and refills at 1 per second until full; fill amount is value ×
             // 0.1.
-            if ((increaseHealth * 0.1f) < 1)
-                increaseHealth += Time.deltaTime * 1f;
+            if ((boostGauge * 0.1f) < 1)
+                boostGauge += Time.deltaTime * 1f;
         }
 
-        boaster.fillAmount = increaseHealth * 0.1f;
+        boaster.fillAmount = boostGauge * 0.1f;
     }
     public void booastCarDown()
     {
         // Boost starts only on a full gauge. It drains 12 per second for 0.8 s, about 9.6, so
         // refilling takes roughly 9.6 s.
-        if ((increaseHealth * 0.1f) >= 1)
+        if ((boostGauge * 0.1f) >= 1)
         {
             isBooast = true;
             Invoke("removeBooaster", 0.8f);
