@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-/// <summary>One short test a job of ../shared/jobs.md, played through the program's scenes.</summary>
+/// <summary>One short test for each thing a player does, played through the program's scenes.</summary>
 public class Jobs : Play
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The game's rules and branches that a player's actions rest on.</summary>
 public class Rules : Play
 {
     [Fact]
